@@ -1,4 +1,4 @@
-using Algoritmy.DLP;
+using static Algoritmy.DLP;
 using System;
 
 namespace Program_Pohlig_Hellman_PollardRho

@@ -248,8 +248,8 @@ namespace Grupy
                     alfa0,
                     grupa0.One(),
                     grupa0,
-                    grupa0.modulus - 2 * grupa0.modulus.Sqrt() + 1,
-                    grupa0.modulus + 2 * grupa0.modulus.Sqrt() + 1
+                    grupa0.modulus - (4 * grupa0.modulus).Sqrt() + 1,
+                    grupa0.modulus + (4 * grupa0.modulus).Sqrt() + 1
                 );
             var delitele = new List<Algoritmy.DLP.delitel>(10);
             Algoritmy.DLP.faktorizuj(n, delitele);

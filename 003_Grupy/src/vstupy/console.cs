@@ -71,8 +71,7 @@ namespace vstupy
 
         public static void Ellipticke_krivky_od_uzivatele (DLP.algo algoritmus)
         {
-            // The prompt shows "- b", but the curve actually used is y² = x³ + ax + b.
-            Console.WriteLine("a, b jsou parametry ze vzorce eliptické křivky y^2 = x^3 + a*x - b.");
+            Console.WriteLine("a, b jsou parametry ze vzorce eliptické křivky y^2 = x^3 + a*x + b.");
             Console.WriteLine("modulus je velikost příslušného tělesa.");
             Console.WriteLine("řád alfy je počet prvků podgrupy generované prvkem alfa1.");
             Console.WriteLine("alfa je prvek grupy definované zadanými parametry.");
