@@ -9,7 +9,7 @@ namespace Emil.GMP
     /// <summary>
     /// Celé číslo libovolné velikosti.
     /// </summary>
-    public class BigInt : IComparable<BigInt>
+    public class BigInt
     {
         private readonly BigInteger hodnota;
 

@@ -145,19 +145,16 @@ namespace Algoritmy
                 BigInt r;
 
                 x_i = grupa.One();
-                a_i = 0;
-                b_i = 0;
-                krok(ref x_i, ref a_i, ref b_i, gama, h, grupa, q);
                 x_2i = x_i;
-                a_2i = a_i;
-                b_2i = b_i;
-                krok(ref x_2i, ref a_2i, ref b_2i, gama, h, grupa, q);
-                while (!x_i.Equals(x_2i))
+                a_i = a_2i = 0;
+                b_i = b_2i = 0;
+                do
                 {
                     krok(ref x_i, ref a_i, ref b_i, gama, h, grupa, q);
                     krok(ref x_2i, ref a_2i, ref b_2i, gama, h, grupa, q);
                     krok(ref x_2i, ref a_2i, ref b_2i, gama, h, grupa, q);
                 }
+                while (!x_i.Equals(x_2i));
                 // gama^a_i h^b_i = gama^a_2i h^b_2i, tedy h^(b_i - b_2i) = gama^(a_2i - a_i).
                 r = (b_i - b_2i) % q;
                 if (r == 0)
