@@ -73,6 +73,7 @@ namespace Testy
             Assert.True(krivka.Hvezdicka(krivka.DejPrvek(1008, 0, false), krivka.DejPrvek(1008, 0, false)).jenula);
             Assert.Equal(krivka.DejPrvek(378, -870, false), krivka.PowerMod(bod, new BigInt(-5)));
             Assert.Equal(krivka.DejPrvek(378, -870, false), krivka.PowerMod(bod, -5));
+            Assert.Contains(krivka.DejPrvek(1, 174, true), new HashSet<Prvek_elipticke_krivky> { krivka.One() });
         }
 
         [Fact]

@@ -107,7 +107,7 @@ namespace Grupy
                 return P;
             }
             // Different x values mean adding two distinct points, with slope (Py-Qy)/(Px-Qx).
-            if ((P.x % G) != (Q.x % G))
+            if ((P.x - Q.x) % G != 0)
             {
                 var stlacene = (P.x - Q.x) % G;
                 var lambda = ((P.y - Q.y) * stlacene.InvertMod(G)) % G;
@@ -118,7 +118,7 @@ namespace Grupy
             {
                 // Same x with opposite y means Q = -P, so the sum is the identity. Otherwise this
                 // is doubling, with slope (3x²+a)/(2y).
-                if ((P.y % G) == (-Q.y % G))
+                if ((P.y + Q.y) % G == 0)
                 {
                     new_prvek = One();
                     return new_prvek;

@@ -48,8 +48,8 @@ namespace Grupy
         }
         public override int GetHashCode()
         {
-            // Since equality depends only on jenula, x and y, equal points get equal hashes.
-            return (int) x ^ (int) y;
+            // All points at infinity are equal whatever their coordinates, so they share one hash.
+            return jenula ? 0 : (int) x ^ (int) y;
         }
         public override bool Equals(object obj)
         {

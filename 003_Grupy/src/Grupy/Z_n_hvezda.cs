@@ -79,6 +79,8 @@ namespace Grupy
             // Exponent 0 adds 0 and ±1 adds 1.
             switch (m)
             {
+                case 0:
+                    break;
                 case -1:
                     ++ operaci;
                     break;

@@ -66,6 +66,7 @@ namespace vstupy
             stopwatch.Stop();
             // Format order: {1} is alfa, {0} is the exponent found, {2} is beta.
             Console.WriteLine("({1}) ^ ({0}) == ({2})", hodnota, alfa, beta);
+            Console.WriteLine("čas: {0} ms, operací: {1}", stopwatch.ElapsedMilliseconds, operaci);
             return hodnota;
         }
 
