@@ -52,12 +52,9 @@ namespace Grupy
         }
         public Prvek_elipticke_krivky DejPrvek(Emil.GMP.BigInt x, Emil.GMP.BigInt y, bool jenula)
         {
-            Prvek_elipticke_krivky prvek;
-
             // Only the coordinates are reduced; the point is not checked against the curve
             // equation.
-            prvek = new Prvek_elipticke_krivky(this, x % G, y % G, jenula);
-            return prvek;
+            return new Prvek_elipticke_krivky(this, x % G, y % G, jenula);
         }
         /// <summary>
         /// Konstruktor eliptické křivky.
@@ -76,24 +73,14 @@ namespace Grupy
         }
         public override Prvek_elipticke_krivky One()
         {
-            Emil.GMP.BigInt x;
-            Emil.GMP.BigInt y;
-            bool jenula;
-            Prvek_elipticke_krivky prvek;
-
             // The identity is the point at infinity; its coordinates are set to zero only as
             // placeholders.
-            x = new Emil.GMP.BigInt(0);
-            y = new Emil.GMP.BigInt(0);
-            jenula = true;
-            prvek = DejPrvek(x, y, jenula);
-            return prvek;
+            return DejPrvek(0, 0, true);
         }
         public override Prvek_elipticke_krivky Hvezdicka(Prvek_elipticke_krivky P, Prvek_elipticke_krivky Q)
         {
             Emil.GMP.BigInt x;
             Emil.GMP.BigInt y;
-            Prvek_elipticke_krivky new_prvek;
 
             // The operation is counted before the shortcuts, so adding the identity still costs
             // one.
@@ -120,8 +107,7 @@ namespace Grupy
                 // is doubling, with slope (3x²+a)/(2y).
                 if ((P.y + Q.y) % G == 0)
                 {
-                    new_prvek = One();
-                    return new_prvek;
+                    return One();
                 }
                 var yyy = 2 * P.y % G;
                 var lambda = ((3 * P.x*P.x + a) * yyy.InvertMod(G)) % G;
@@ -130,13 +116,10 @@ namespace Grupy
             }
             // y is computed as the y of the third intersection point; the result is its
             // reflection, hence the negation.
-            new_prvek = DejPrvek(x, -y, false);
-            return new_prvek;
+            return DejPrvek(x, -y, false);
         }
         public override Prvek_elipticke_krivky PowerMod(Prvek_elipticke_krivky r, int m)
         {
-            Prvek_elipticke_krivky new_prvek;
-
             // Exponents 0 and 1 return without counting any operation.
             if (m == 0)
             {
@@ -151,8 +134,7 @@ namespace Grupy
             if (m < 0)
             {
                 ++ operaci;
-                new_prvek = DejPrvek(r.x, -r.y % G, r.jenula);
-                return PowerMod(new_prvek, -m);
+                return PowerMod(DejPrvek(r.x, -r.y % G, r.jenula), -m);
             }
             Prvek_elipticke_krivky res = One();
             // Double-and-add from the low bit: for m = 5 (binary 101), res collects r and 4r.
@@ -169,8 +151,6 @@ namespace Grupy
         }
         public override Prvek_elipticke_krivky PowerMod(Prvek_elipticke_krivky r, Emil.GMP.BigInt m)
         {
-            Prvek_elipticke_krivky new_prvek;
-
             if (m == 0)
             {
                 return One();
@@ -182,8 +162,7 @@ namespace Grupy
             if (m < 0)
             {
                 ++ operaci;
-                new_prvek = DejPrvek(r.x, -r.y % G, r.jenula);
-                return PowerMod(new_prvek, -m);
+                return PowerMod(DejPrvek(r.x, -r.y % G, r.jenula), -m);
             }
             Prvek_elipticke_krivky res = One();
             while (m > 0)
@@ -270,15 +249,11 @@ namespace Grupy
         }
         public static void nova_krivka_a_prvek_krivky(Emil.GMP.BigInt max, out Elipticka_krivka krivka, out Prvek_elipticke_krivky prvek)
         {
-            Elipticka_krivka new_krivka;
-
-            nova_krivka(max, out new_krivka);
-            prvek = novy_prvek_krivky(new_krivka);
-            krivka = new_krivka;
+            nova_krivka(max, out krivka);
+            prvek = novy_prvek_krivky(krivka);
         }
         public static Prvek_elipticke_krivky novy_prvek_krivky(Elipticka_krivka grupa)
         {
-            Prvek_elipticke_krivky prvek;
             Emil.GMP.BigInt x;
             Emil.GMP.BigInt y;
             int otocit = 0;
@@ -292,8 +267,7 @@ namespace Grupy
                 y = Emil.GMP.BigInt.Sqrtm(yyy, grupa.modulus, ref otocit);
             }
             while (otocit == 0);
-            prvek = grupa.DejPrvek(x, y, false);
-            return prvek;
+            return grupa.DejPrvek(x, y, false);
         }
         public static void nova_krivka (Emil.GMP.BigInt max, out Elipticka_krivka grupa)
         {

@@ -21,10 +21,7 @@ namespace Grupy
         /// </summary>
         public Prvek_Z_n_hvezda DejPrvek(Emil.GMP.BigInt a)
         {
-            Prvek_Z_n_hvezda prvek;
-
-            prvek = new Prvek_Z_n_hvezda(this, a % G);
-            return prvek;
+            return new Prvek_Z_n_hvezda(this, a % G);
         }
         /// <summary>
         /// Konstruktor grupy.
@@ -39,29 +36,19 @@ namespace Grupy
         public Z_n_hvezda(Emil.GMP.BigInt G)
         {
             this.G = G;
-            // Assigns the property to itself, so order stays at its default value; use the
-            // two-argument constructor when the order is needed.
-            order = order;
             operaci = 0;
         }
         public override Prvek_Z_n_hvezda One()
         {
-            Emil.GMP.BigInt one;
-            Prvek_Z_n_hvezda prvek;
-
-            one = Emil.GMP.BigInt.One;
-            prvek = DejPrvek(one);
-            return prvek;
+            return DejPrvek(Emil.GMP.BigInt.One);
         }
         public override Prvek_Z_n_hvezda Hvezdicka(Prvek_Z_n_hvezda a, Prvek_Z_n_hvezda b)
         {
-            Emil.GMP.BigInt mul;
             Prvek_Z_n_hvezda prvek;
 
             // Product is reduced here and again in DejPrvek; one call counts as one group
             // operation.
-            mul = (a.x * b.x) % G;
-            prvek = DejPrvek(mul);
+            prvek = DejPrvek((a.x * b.x) % G);
             ++ operaci;
             return prvek;
         }
@@ -72,9 +59,6 @@ namespace Grupy
         /// <param name="m">Exponent.</param>
         public override Prvek_Z_n_hvezda PowerMod(Prvek_Z_n_hvezda r, int m)
         {
-            Emil.GMP.BigInt res;
-            Prvek_Z_n_hvezda prvek;
-
             // Operation count is only an estimate: floor(log2|m|) squarings, so m = 8 adds 3.
             // Exponent 0 adds 0 and ±1 adds 1.
             switch (m)
@@ -91,21 +75,14 @@ namespace Grupy
                     operaci += (int) Math.Log(Math.Abs(m), 2);
                     break;
             }
-            res = r.x.PowerMod(m, G);
-            prvek = DejPrvek(res);
-            return prvek;
+            return DejPrvek(r.x.PowerMod(m, G));
         }
         public override Prvek_Z_n_hvezda PowerMod(Prvek_Z_n_hvezda r, Emil.GMP.BigInt m)
         {
-            Emil.GMP.BigInt res;
-            Prvek_Z_n_hvezda prvek;
-
             // Counts one operation per bit of the exponent; for example, m = 13 (binary 1101) adds
             // 4.
             operaci += m.BitLength;
-            res = r.x.PowerMod(m, G);
-            prvek = DejPrvek(res);
-            return prvek;
+            return DejPrvek(r.x.PowerMod(m, G));
         }
         /// <summary>
         /// Splits elements into three classes by x mod 3, mapping 1, 0, 2 to classes 1, 2, 3.
