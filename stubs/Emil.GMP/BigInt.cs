@@ -171,10 +171,10 @@ namespace Emil.GMP
         }
 
         /// <summary>
-        /// Odmocnina z a modulo liché prvočíslo p (Tonelli-Shanks). otocit je 1, když existuje,
-        /// jinak 0.
+        /// Odmocnina z a modulo liché prvočíslo p (Tonelli-Shanks). odmocnina_existuje je 1, když
+        /// odmocnina existuje, jinak 0.
         /// </summary>
-        public static BigInt Sqrtm(BigInt a, BigInt p, ref int otocit)
+        public static BigInt Sqrtm(BigInt a, BigInt p, ref int odmocnina_existuje)
         {
             BigInteger n;
             BigInteger q;
@@ -188,14 +188,14 @@ namespace Emil.GMP
             int i;
 
             n = zbytek(a.hodnota, p.hodnota);
-            otocit = 1;
+            odmocnina_existuje = 1;
             if (n == 0)
             {
                 return new BigInt(0);
             }
             if (BigInteger.ModPow(n, (p.hodnota - 1) / 2, p.hodnota) != 1)
             {
-                otocit = 0;
+                odmocnina_existuje = 0;
                 return new BigInt(0);
             }
             q = p.hodnota - 1;

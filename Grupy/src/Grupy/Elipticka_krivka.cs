@@ -96,8 +96,8 @@ namespace Grupy
             // Different x values mean adding two distinct points, with slope (Py-Qy)/(Px-Qx).
             if ((P.x - Q.x) % G != 0)
             {
-                var stlacene = (P.x - Q.x) % G;
-                var lambda = ((P.y - Q.y) * stlacene.InvertMod(G)) % G;
+                var jmenovatel = (P.x - Q.x) % G;
+                var lambda = ((P.y - Q.y) * jmenovatel.InvertMod(G)) % G;
                 x = ((-P.x - Q.x + lambda * lambda) % G);
                 y = (P.y + lambda * (x - P.x)) % G;
             }
@@ -109,8 +109,8 @@ namespace Grupy
                 {
                     return One();
                 }
-                var yyy = 2 * P.y % G;
-                var lambda = ((3 * P.x*P.x + a) * yyy.InvertMod(G)) % G;
+                var jmenovatel = 2 * P.y % G;
+                var lambda = ((3 * P.x*P.x + a) * jmenovatel.InvertMod(G)) % G;
                 x = ((-P.x - Q.x + lambda * lambda) % G);
                 y = (P.y + lambda * (x - P.x)) % G;
             }
@@ -256,17 +256,17 @@ namespace Grupy
         {
             Emil.GMP.BigInt x;
             Emil.GMP.BigInt y;
-            int otocit = 0;
+            int odmocnina_existuje = 0;
 
             do 
             {
-                // Draws random x until x³+ax+b has a square root mod p; otocit stays 0 while no
-                // root has been found.
+                // Draws random x until x³+ax+b has a square root mod p; odmocnina_existuje stays 0
+                // while no root has been found.
                 x = Emil.GMP.BigInt.Random2(0, grupa.modulus);
-                var yyy = ((x * x * x) % grupa.modulus + x * grupa.a + grupa.b) % grupa.modulus;
-                y = Emil.GMP.BigInt.Sqrtm(yyy, grupa.modulus, ref otocit);
+                var yy = ((x * x * x) % grupa.modulus + x * grupa.a + grupa.b) % grupa.modulus;
+                y = Emil.GMP.BigInt.Sqrtm(yy, grupa.modulus, ref odmocnina_existuje);
             }
-            while (otocit == 0);
+            while (odmocnina_existuje == 0);
             return grupa.DejPrvek(x, y, false);
         }
         public static void nova_krivka (Emil.GMP.BigInt max, out Elipticka_krivka grupa)
