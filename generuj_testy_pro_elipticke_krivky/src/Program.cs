@@ -10,8 +10,8 @@ namespace generuj_testy_pro_elipticke_krivky
         {
             Console.WriteLine("maximumalni rozsah 2^x ?");
             int max_rozsah = int.Parse(Console.ReadLine());
-            // Prints 2 before any curve, presumably as a count the consumer reads first; the
-            // number does not depend on the inputs.
+            // Prints 2 before any curve: the solver's answer for an elliptic curve, so that one
+            // curve's lines can be fed to it.
             Console.WriteLine(2);
             // The size bound is 2^max_rozsah, e.g. 20 gives 1048576; a negative or very large
             // input is not checked.

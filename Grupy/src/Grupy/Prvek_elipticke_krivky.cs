@@ -29,7 +29,7 @@ namespace Grupy
         public override string ToString()
         {
             if (jenula)
-                return String.Format("bod (nula) na krivce {2}", x, y, g.ToString());
+                return String.Format("bod (nula) na krivce {0}", g);
             return String.Format("bod ({0}, {1}) na krivce {2}", x, y, g.ToString());
         }
         /// <summary>
